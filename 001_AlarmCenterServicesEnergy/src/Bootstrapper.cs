@@ -44,20 +44,23 @@ namespace AlarmCenter.Services.Energy
         /// </summary>
         public void CreateMap()
         {
-            AutoMapper.Mapper.CreateMap<DataObjects.AreaDataObject, Area>();
-            AutoMapper.Mapper.CreateMap<Area, DataObjects.AreaDataObject>();
+            AutoMapper.Mapper.Initialize(cfg =>
+            {
+                cfg.CreateMap<DataObjects.AreaDataObject, Area>();
+                cfg.CreateMap<Area, DataObjects.AreaDataObject>();
 
-            AutoMapper.Mapper.CreateMap<DataObjects.BuildingDataObject, Building>();
-            AutoMapper.Mapper.CreateMap<Building, DataObjects.BuildingDataObject>();
+                cfg.CreateMap<DataObjects.BuildingDataObject, Building>();
+                cfg.CreateMap<Building, DataObjects.BuildingDataObject>();
 
-            AutoMapper.Mapper.CreateMap<DataObjects.EnergyItemDataObject, EnergyItem>();
-            AutoMapper.Mapper.CreateMap<EnergyItem, DataObjects.EnergyItemDataObject>();
+                cfg.CreateMap<DataObjects.EnergyItemDataObject, EnergyItem>();
+                cfg.CreateMap<EnergyItem, DataObjects.EnergyItemDataObject>();
 
-            AutoMapper.Mapper.CreateMap<BuildingArea, DataObjects.BuildingAreaDataObject>();
-            AutoMapper.Mapper.CreateMap<DataObjects.BuildingAreaDataObject, BuildingArea>();
+                cfg.CreateMap<BuildingArea, DataObjects.BuildingAreaDataObject>();
+                cfg.CreateMap<DataObjects.BuildingAreaDataObject, BuildingArea>();
 
-            AutoMapper.Mapper.CreateMap<YCEnergyItem, DataObjects.YCEnergyItemDataObject>();
-            AutoMapper.Mapper.CreateMap<DataObjects.YCEnergyItemDataObject, YCEnergyItem>();
+                cfg.CreateMap<YCEnergyItem, DataObjects.YCEnergyItemDataObject>();
+                cfg.CreateMap<DataObjects.YCEnergyItemDataObject, YCEnergyItem>();
+            });
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using AlarmCenter.Services.ServiceContracts;
 using System.ServiceModel;
 using AlarmCenter.Services.Energy.ServiceContracts;
 using AlarmCenter.Services.Energy.DataObjects;
