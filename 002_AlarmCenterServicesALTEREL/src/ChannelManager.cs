@@ -60,9 +60,10 @@ namespace AlarmCenter.Services.ALTEREL
         /// <param name="callback">客户端事务通道</param>
         public virtual void Add(ICallBackBase callback)
         {
-            // The Contains check runs outside the lock, so two concurrent Adds of the same channel
+            // Channels are compared by reference: under Mono a callback channel never equals
+            // itself. The check runs outside the lock, so two concurrent Adds of the same channel
             // can both pass it.
-            if (!this.callbackChannelList.Contains(callback))
+            if (!this.callbackChannelList.Exists(c => ReferenceEquals(c, callback)))
             {
                 lock (sync)
                 {
@@ -78,11 +79,11 @@ namespace AlarmCenter.Services.ALTEREL
         public virtual void Remove(ICallBackBase callback)
         {
             // A channel not in the list is ignored, so unsubscribing twice is harmless.
-            if (this.callbackChannelList.Contains(callback))
+            if (this.callbackChannelList.Exists(c => ReferenceEquals(c, callback)))
             {
                 lock (sync)
                 {
-                    this.callbackChannelList.Remove(callback);
+                    this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, callback));
                 }
             }
         }
@@ -108,7 +109,7 @@ namespace AlarmCenter.Services.ALTEREL
                     {
                         // Any exception, including a timeout or a faulted channel, drops the
                         // client; it must subscribe again to receive pushes.
-                        this.callbackChannelList.Remove(item);
+                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -132,7 +133,7 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch (Exception)
                     {
-                        this.callbackChannelList.Remove(item);
+                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -152,7 +153,7 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.Remove(item);
+                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -172,7 +173,7 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.Remove(item);
+                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -192,7 +193,7 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.Remove(item);
+                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -212,7 +213,7 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.Remove(item);
+                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -235,7 +236,7 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.Remove(item);
+                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -255,7 +256,7 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.Remove(item);
+                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -275,7 +276,7 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.Remove(item);
+                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }

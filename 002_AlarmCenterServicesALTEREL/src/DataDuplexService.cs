@@ -14,11 +14,14 @@ namespace AlarmCenter.Services.ALTEREL
     {
         /// <summary>
         /// The callback channel belongs to this session's duplex connection, so each client session
-        /// registers once under its own channel.
+        /// registers once under its own channel. It is kept for the session, because Mono hands out
+        /// a new channel object on every call.
         /// </summary>
+        ICallBackBase callback;
+
         public override void Subscribe()
         {
-            var callback = OperationContext.Current.GetCallbackChannel<ICallBackBase>();
+            callback ??= OperationContext.Current.GetCallbackChannel<ICallBackBase>();
 
             // Adding the same channel again has no effect because ChannelManager checks for
             // duplicates.
@@ -27,8 +30,6 @@ namespace AlarmCenter.Services.ALTEREL
 
         public override void Unsubscribe()
         {
-            var callback = OperationContext.Current.GetCallbackChannel<ICallBackBase>();
-
             // Clients that disconnect without calling this are removed later by the heartbeat or a
             // failed push.
             ChannelManager.Instance.Remove(callback);

@@ -37,8 +37,7 @@ namespace AlarmCenter.Services.ALTEREL
         /// <returns></returns>
         public TradeTypeDTO GetGouXiaoType()
         {
-            // PasType, CmtType and SelfType throw NotImplementedException in TestHelper, which the
-            // caller receives as a fault.
+            // PasType, CmtType and SelfType draw random figures in TestHelper, like its other data.
             return _dataHelper.PasType();
         }
 

@@ -331,17 +331,27 @@ namespace AlarmCenter.Services.ALTEREL
 
         public TradeTypeDTO PasType()
         {
-            throw new NotImplementedException();
+            return TypeData();
         }
 
         public TradeTypeDTO SelfType()
         {
-            throw new NotImplementedException();
+            return TypeData();
         }
 
         public TradeTypeDTO CmtType()
         {
-            throw new NotImplementedException();
+            return TypeData();
+        }
+
+        private TradeTypeDTO TypeData()
+        {
+            return new TradeTypeDTO
+            {
+                TOTAL_COUNT = ChangeData.Next(1000),
+                AMOUNT = ChangeData.Next(1000),
+                QUANTITY = ChangeData.Next(1000)
+            };
         }
     }
 }

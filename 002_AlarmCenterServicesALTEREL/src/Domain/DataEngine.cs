@@ -4,6 +4,7 @@ using AlarmCenter.Services.ALTEREL.Models;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -13,10 +14,12 @@ namespace AlarmCenter.Services.ALTEREL.Domain
     public class DataEngine : DisposableObject, AlarmCenter.Services.ALTEREL.Interfaces.IDataHelper
     {
         AsyncTcpServer listenServer;
-        readonly int listenPort = 9999;                
-        readonly string listenAddress = "203.0.113.10";
-        int remotePort = 15111;        
-        string remoteAddress = "203.0.113.20";
+        // Where this engine listens for pushes and where the remote trading system is: appSettings
+        // of the application, these values when a key is missing.
+        readonly int listenPort = int.Parse(ConfigurationManager.AppSettings["ALTEREL.ListenPort"] ?? "9999");
+        readonly string listenAddress = ConfigurationManager.AppSettings["ALTEREL.ListenAddress"] ?? "203.0.113.10";
+        int remotePort = int.Parse(ConfigurationManager.AppSettings["ALTEREL.RemotePort"] ?? "15111");
+        string remoteAddress = ConfigurationManager.AppSettings["ALTEREL.RemoteAddress"] ?? "203.0.113.20";
         TradeOfTotalDTO totalTrade = new TradeOfTotalDTO();
         List<TradeOfDayDTO> tradeDays = new List<TradeOfDayDTO>();
         List<TradeOfMonthDTO> tradeMonths = new List<TradeOfMonthDTO>();
