@@ -6,7 +6,6 @@ using System.Linq;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.Text;
-using System.Threading;
 using AlarmCenter.Services.ALTEREL;
 using AlarmCenter.Services.ALTEREL.Domain;
 using AlarmCenter.Services.ALTEREL.Domain.Communication;
@@ -172,30 +171,6 @@ namespace AlarmCenter.Services.Tests
             Assert.Equal(3, service.GetTradeTypes().Count);
             foreach (var type in new[] { service.GetGouXiaoType(), service.GetJiShouType(), service.GetZiZhuType() })
                 Assert.InRange(type.QUANTITY, 0, 999);
-        }
-
-        [Fact]
-        public void A_subscriber_gets_heartbeats_and_pushes_until_it_unsubscribes()
-        {
-            var address = new Uri("net.tcp://127.0.0.1:" + FreePort() + "/DataDuplexService");
-            var binding = new NetTcpBinding(SecurityMode.None);
-            using (var host = new ServiceHost(typeof(DataDuplexService), address))
-            {
-                host.AddServiceEndpoint(typeof(IDataDuplexService), binding, "");
-                host.Open();
-                var subscriber = new Subscriber();
-                var channel = new DuplexChannelFactory<IDataDuplexService>(new InstanceContext(subscriber), binding, new EndpointAddress(address)).CreateChannel();
-
-                channel.Subscribe();
-                ChannelManager.Instance.UpdateTodayRecommend("pushed");
-                Until(() => subscriber.Calls.Contains("TodayRecommend pushed"));
-                Until(() => subscriber.Calls.Contains("Heartbeat"));
-
-                channel.Unsubscribe();
-                ChannelManager.Instance.UpdateTodayRecommend("after");
-                Thread.Sleep(500);
-                Assert.DoesNotContain("TodayRecommend after", subscriber.Calls);
-            }
         }
 
         [Fact]

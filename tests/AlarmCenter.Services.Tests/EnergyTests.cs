@@ -11,7 +11,7 @@ using Xunit;
 
 namespace AlarmCenter.Services.Tests
 {
-    [Collection("Energy")]
+    [Collection("Host")]
     public class EnergyTests
     {
         readonly BuildingService service = IoC.Get<BuildingService>();
