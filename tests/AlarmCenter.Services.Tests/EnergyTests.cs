@@ -168,6 +168,15 @@ namespace AlarmCenter.Services.Tests
 
             service.DeleteYCEnergyItems(new IDList { created.ID });
             Assert.Equal(new[] { water.ID }, service.GetAreaYCEnergyItems(new Guid(area.ID)).Select(p => p.EnergyItemID));
+
+            // A non-root item linked twice, read after its root's link, stands once under the root.
+            var hot = AddEnergyItem(NewID(), "05100", "B");
+            service.CreateYCEnergyItems(new YCEnergyItemDataObjectList
+            {
+                new YCEnergyItemDataObject { ID = "ffffffff-0000-0000-0000-000000000001", AreaID = area.ID, EnergyItemID = hot.ID, EquipNo = equip, YCNo = 1 },
+                new YCEnergyItemDataObject { ID = "ffffffff-0000-0000-0000-000000000002", AreaID = area.ID, EnergyItemID = hot.ID, EquipNo = equip, YCNo = 2 }
+            });
+            Assert.Equal(new[] { "05100" }, service.GetBuildingEnergyItems(new Guid(building.ID)).Single().Children.Select(c => c.Code));
         }
 
         [Fact]

@@ -422,7 +422,9 @@ namespace AlarmCenter.Services.Energy.Implementation
                 if (parent.Children != null && parent.Children.Count > 0)
                     this.AddEnergyItemResults(parent.Children, item);
 
-                if (this.IsParent(parent, item))
+                // An item already among the parent's children, e.g. linked in two areas, is not
+                // added again.
+                if (this.IsParent(parent, item) && parent.Children.All(i => i.ID != item.ID))
                 {
                     parent.Children.Add(item);
                 }

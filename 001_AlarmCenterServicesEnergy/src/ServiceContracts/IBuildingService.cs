@@ -102,10 +102,12 @@ namespace AlarmCenter.Services.Energy.ServiceContracts
         AreaDataObjectList UpdateBuildingAreas(AreaDataObjectList dataObjests);
 
         /// <summary>
-        /// Unlike create and update, this does not clear the cached area names.
+        /// Like create and update, this clears the cached area names, so deleted areas are not
+        /// served stale.
         /// </summary>
         [OperationContract]
         [FaultContract(typeof(FaultData))]
+        [CachingAttribute(CachingMethod.Remove, "GetBuildingAreaName")]
         void DeleteBuildingAreas(IDList ids);
 
         /// <summary>
