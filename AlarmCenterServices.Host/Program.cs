@@ -26,9 +26,6 @@ namespace AlarmCenter.Services.Host
                 Console.WriteLine("Running; stop with Ctrl+C.");
                 stopped.WaitOne();
             }
-
-            // The dashboard's test data keeps push threads that never end.
-            Environment.Exit(0);
         }
     }
 }

@@ -61,11 +61,11 @@ namespace AlarmCenter.Services.ALTEREL
         public virtual void Add(ICallBackBase callback)
         {
             // Channels are compared by reference: under Mono a callback channel never equals
-            // itself. The check runs outside the lock, so two concurrent Adds of the same channel
-            // can both pass it.
-            if (!this.callbackChannelList.Exists(c => ReferenceEquals(c, callback)))
+            // itself. The check runs inside the lock, so two concurrent Adds of the same channel
+            // add it once.
+            lock (sync)
             {
-                lock (sync)
+                if (!this.callbackChannelList.Exists(c => ReferenceEquals(c, callback)))
                 {
                     this.callbackChannelList.Add(callback);
                 }
@@ -79,9 +79,9 @@ namespace AlarmCenter.Services.ALTEREL
         public virtual void Remove(ICallBackBase callback)
         {
             // A channel not in the list is ignored, so unsubscribing twice is harmless.
-            if (this.callbackChannelList.Exists(c => ReferenceEquals(c, callback)))
+            lock (sync)
             {
-                lock (sync)
+                if (this.callbackChannelList.Exists(c => ReferenceEquals(c, callback)))
                 {
                     this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, callback));
                 }
@@ -93,11 +93,13 @@ namespace AlarmCenter.Services.ALTEREL
         /// </summary>
         protected virtual void Heartbeat()
         {
-            // Heartbeat and the Update methods work on a snapshot copy so removing a failed
-            // channel does not break the enumeration.
+            // Heartbeat and the Update methods work on a snapshot copy, taken under the lock, so
+            // removing a failed channel does not break the enumeration.
             if (this.callbackChannelList.Count > 0)
             {
-                var arr = callbackChannelList.ToArray();
+                ICallBackBase[] arr;
+                lock (sync)
+                    arr = callbackChannelList.ToArray();
 
                 foreach (var item in arr)
                 {
@@ -109,7 +111,8 @@ namespace AlarmCenter.Services.ALTEREL
                     {
                         // Any exception, including a timeout or a faulted channel, drops the
                         // client; it must subscribe again to receive pushes.
-                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
+                        lock (sync)
+                            this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -123,7 +126,9 @@ namespace AlarmCenter.Services.ALTEREL
         {
             if (this.callbackChannelList.Count > 0)
             {
-                var arr = callbackChannelList.ToArray();
+                ICallBackBase[] arr;
+                lock (sync)
+                    arr = callbackChannelList.ToArray();
 
                 foreach (var item in arr)
                 {
@@ -133,7 +138,8 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch (Exception)
                     {
-                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
+                        lock (sync)
+                            this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -143,7 +149,9 @@ namespace AlarmCenter.Services.ALTEREL
         {
             if (this.callbackChannelList.Count > 0)
             {
-                var arr = callbackChannelList.ToArray();
+                ICallBackBase[] arr;
+                lock (sync)
+                    arr = callbackChannelList.ToArray();
 
                 foreach (var item in arr)
                 {
@@ -153,7 +161,8 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
+                        lock (sync)
+                            this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -163,7 +172,9 @@ namespace AlarmCenter.Services.ALTEREL
         {
             if (this.callbackChannelList.Count > 0)
             {
-                var arr = callbackChannelList.ToArray();
+                ICallBackBase[] arr;
+                lock (sync)
+                    arr = callbackChannelList.ToArray();
 
                 foreach (var item in arr)
                 {
@@ -173,7 +184,8 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
+                        lock (sync)
+                            this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -183,7 +195,9 @@ namespace AlarmCenter.Services.ALTEREL
         {
             if (this.callbackChannelList.Count > 0)
             {
-                var arr = callbackChannelList.ToArray();
+                ICallBackBase[] arr;
+                lock (sync)
+                    arr = callbackChannelList.ToArray();
 
                 foreach (var item in arr)
                 {
@@ -193,7 +207,8 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
+                        lock (sync)
+                            this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -203,7 +218,9 @@ namespace AlarmCenter.Services.ALTEREL
         {
             if (this.callbackChannelList.Count > 0)
             {
-                var arr = callbackChannelList.ToArray();
+                ICallBackBase[] arr;
+                lock (sync)
+                    arr = callbackChannelList.ToArray();
 
                 foreach (var item in arr)
                 {
@@ -213,7 +230,8 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
+                        lock (sync)
+                            this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -226,7 +244,9 @@ namespace AlarmCenter.Services.ALTEREL
         {
             if (this.callbackChannelList.Count > 0)
             {
-                var arr = callbackChannelList.ToArray();
+                ICallBackBase[] arr;
+                lock (sync)
+                    arr = callbackChannelList.ToArray();
 
                 foreach (var item in arr)
                 {
@@ -236,7 +256,8 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
+                        lock (sync)
+                            this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -246,7 +267,9 @@ namespace AlarmCenter.Services.ALTEREL
         {
             if (this.callbackChannelList.Count > 0)
             {
-                var arr = callbackChannelList.ToArray();
+                ICallBackBase[] arr;
+                lock (sync)
+                    arr = callbackChannelList.ToArray();
 
                 foreach (var item in arr)
                 {
@@ -256,7 +279,8 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
+                        lock (sync)
+                            this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -266,7 +290,9 @@ namespace AlarmCenter.Services.ALTEREL
         {
             if (this.callbackChannelList.Count > 0)
             {
-                var arr = callbackChannelList.ToArray();
+                ICallBackBase[] arr;
+                lock (sync)
+                    arr = callbackChannelList.ToArray();
 
                 foreach (var item in arr)
                 {
@@ -276,7 +302,8 @@ namespace AlarmCenter.Services.ALTEREL
                     }
                     catch
                     {
-                        this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
+                        lock (sync)
+                            this.callbackChannelList.RemoveAll(c => ReferenceEquals(c, item));
                     }
                 }
             }
@@ -291,7 +318,8 @@ namespace AlarmCenter.Services.ALTEREL
             if (disposing)
             {
                 // Clearing only drops references; channels are not closed here.
-                this.callbackChannelList.Clear();
+                lock (sync)
+                    this.callbackChannelList.Clear();
             }
 
             timer.Dispose();

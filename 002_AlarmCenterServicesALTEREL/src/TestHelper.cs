@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using AlarmCenter.Services.ALTEREL.Domain.DTO;
 using AlarmCenter.Services.ALTEREL.Interfaces;
 using AlarmCenter.Services.ALTEREL.Models;
@@ -22,10 +23,12 @@ namespace AlarmCenter.Services.ALTEREL
         System.Threading.Thread allThread;
 
         /// <summary>
-        /// Seeded from a new Guid so separate processes produce different sequences. Random is
-        /// shared across the push threads and request threads without a lock.
+        /// Seeded from a new Guid so separate processes produce different sequences. Each push
+        /// thread and request thread draws from a Random of its own, as Random is not thread-safe.
         /// </summary>
-        Random ChangeData = new Random(Guid.NewGuid().GetHashCode());
+        readonly System.Threading.ThreadLocal<Random> changeData = new System.Threading.ThreadLocal<Random>(() => new Random(Guid.NewGuid().GetHashCode()));
+
+        Random ChangeData => changeData.Value;
 
         TradeType GetTradeType(string typeName)
         {
@@ -47,14 +50,15 @@ namespace AlarmCenter.Services.ALTEREL
             return TodayTrade();
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public List<TradingVolume> TradeOfDays()
         {
             // Each push loop starts on the first call only; later calls just return fresh data.
-            // The null check is not locked, so concurrent first calls can start two loops.
+            // Calls are synchronized, so concurrent first calls start one loop.
             if (daysThread == null)
             {
-                // These threads are foreground threads and loop forever, so they keep the process
-                // alive until it ends.
+                // These threads loop forever; they are background threads, so they end with the
+                // process.
                 daysThread = new System.Threading.Thread(() =>
                 {
                     while (true)
@@ -65,7 +69,7 @@ namespace AlarmCenter.Services.ALTEREL
 
                         ChannelManager.Instance.UpdateTradeOfDays(Trades());
                     }
-                });
+                }) { IsBackground = true };
 
                 daysThread.Start();
             }          
@@ -92,6 +96,7 @@ namespace AlarmCenter.Services.ALTEREL
             return trades;
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public List<TradingVolume> TradeOfMonths()
         {
             if (monthsThread == null)
@@ -105,7 +110,7 @@ namespace AlarmCenter.Services.ALTEREL
                         // Monthly pushes reuse the same 20-day series as the daily one.
                         ChannelManager.Instance.UpdateTradeOfMonths(Trades());
                     }
-                });
+                }) { IsBackground = true };
 
                 monthsThread.Start();
             }
@@ -113,6 +118,7 @@ namespace AlarmCenter.Services.ALTEREL
             return Trades();
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public List<Registration> RegStatistic()
         {
             if (regThread == null)
@@ -125,7 +131,7 @@ namespace AlarmCenter.Services.ALTEREL
 
                         ChannelManager.Instance.UpdateRegStatistic(Reg());
                     }
-                });
+                }) { IsBackground = true };
 
                 regThread.Start();
             }
@@ -152,6 +158,7 @@ namespace AlarmCenter.Services.ALTEREL
             return reg;
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public List<AccountManager> RecommendRank()
         {
             if (rankThread == null)
@@ -164,7 +171,7 @@ namespace AlarmCenter.Services.ALTEREL
 
                         ChannelManager.Instance.UpadetRecommendRank(Rank());
                     }
-                });
+                }) { IsBackground = true };
 
                 rankThread.Start();
             }
@@ -186,6 +193,7 @@ namespace AlarmCenter.Services.ALTEREL
             return rank;
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public string TodayRecommend()
         {
             if (recThread == null)
@@ -199,16 +207,15 @@ namespace AlarmCenter.Services.ALTEREL
 
                         string ss = string.Empty;
 
-                        foreach (var item in Rank().Select(s => new { s.Name }).ToArray())
+                        foreach (var item in Rank().Select(s => s.Name).ToArray())
                         {
-                            // Each item is an anonymous object, so its text is the form "{ Name =
-                            // name0 }" followed by a tab.
+                            // Each manager's name is followed by a tab.
                             ss += item + "\t";
                         }
 
                         ChannelManager.Instance.UpdateTodayRecommend(ss);
                     }
-                });
+                }) { IsBackground = true };
 
                 recThread.Start();
             }
@@ -216,7 +223,7 @@ namespace AlarmCenter.Services.ALTEREL
 
             string ss2 = string.Empty;
 
-            foreach (var item in Rank().Select(s => new { s.Name }).ToArray())
+            foreach (var item in Rank().Select(s => s.Name).ToArray())
             {
                 ss2 += item + "\t";
             }           
@@ -224,6 +231,7 @@ namespace AlarmCenter.Services.ALTEREL
             return ss2;
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public List<TradeType> TradeTypes()
         {
             if (typeThread == null)
@@ -236,7 +244,7 @@ namespace AlarmCenter.Services.ALTEREL
 
                         ChannelManager.Instance.UpdateTradeTypes(TT());
                     }
-                });
+                }) { IsBackground = true };
 
                 typeThread.Start();
             }
@@ -252,6 +260,7 @@ namespace AlarmCenter.Services.ALTEREL
             };
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public List<MapModel> MapData()
         {
             if (mapThread == null)
@@ -271,7 +280,7 @@ namespace AlarmCenter.Services.ALTEREL
                             new MapModel{ProvinceName="河南省",UserNum=ChangeData.Next(1,100)}
                         });
                     }
-                });
+                }) { IsBackground = true };
 
                 mapThread.Start();
             }
@@ -283,6 +292,7 @@ namespace AlarmCenter.Services.ALTEREL
             };
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public TradeOfTotalDTO AllTrade()
         {
             if (allThread == null)
@@ -295,7 +305,7 @@ namespace AlarmCenter.Services.ALTEREL
 
                         ChannelManager.Instance.UpdateAllTrade(All());
                     }
-                });
+                }) { IsBackground = true };
 
                 allThread.Start();
             }

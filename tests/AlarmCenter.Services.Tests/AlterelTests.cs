@@ -3,9 +3,11 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.Text;
+using System.Threading.Tasks;
 using AlarmCenter.Services.ALTEREL;
 using AlarmCenter.Services.ALTEREL.Domain;
 using AlarmCenter.Services.ALTEREL.Domain.Communication;
@@ -42,6 +44,17 @@ namespace AlarmCenter.Services.Tests
         public void UpdateRecommendRank(List<AccountManager> data) => Record("RecommendRank");
         public void UpdateMapData(List<MapModel> data) => Record("MapData " + data.Count);
         public void UpdateAllTrade(TradeOfTotalDTO data) => Record("AllTrade");
+    }
+
+    /// <summary>
+    /// Records the errors logged.
+    /// </summary>
+    public class RecordingLog : ILoggingService
+    {
+        public readonly ConcurrentQueue<string> Errors = new ConcurrentQueue<string>();
+
+        public void Error(Exception exception) => Errors.Enqueue(exception.ToString());
+        public void Error(string message) => Errors.Enqueue(message);
     }
 
     [Collection("ALTEREL")]
@@ -121,6 +134,39 @@ namespace AlarmCenter.Services.Tests
             engine.SendRequest(new DataRequest(21));
             Assert.Empty(engine.TradeOfDays());
             Assert.Equal(1, engine.SelfType().QUANTITY);
+        }
+
+        [Fact]
+        public void A_reader_never_sees_a_list_that_a_response_is_replacing()
+        {
+            var engine = Fetch(@"{ ""11"": [ { ""REG_DAY"": ""2026-01-01"" }, { ""REG_DAY"": ""2026-01-02"" } ] }", 11);
+            var refills = Task.Run(() =>
+            {
+                for (int i = 0; i < 50; i++)
+                    engine.SendRequest(new DataRequest(11));
+            });
+            while (!refills.IsCompleted)
+                Assert.Equal(2, engine.TradeOfDays().Count);
+            refills.Wait();
+        }
+
+        [Fact]
+        public void An_engine_that_cannot_start_logs_why()
+        {
+            var log = new RecordingLog();
+            IoC.RegisterInstance<ILoggingService>(log);
+            var taken = new TcpListener(IPAddress.Any, fixture.ListenPort);
+            taken.Start();
+            try
+            {
+                new DataEngine().Start();
+                Until(() => log.Errors.Any(e => e.Contains("SocketException")));
+            }
+            finally
+            {
+                taken.Stop();
+                IoC.RegisterInstance<ILoggingService>(new LoggingService());
+            }
         }
 
         [Fact]

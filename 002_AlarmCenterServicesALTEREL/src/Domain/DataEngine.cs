@@ -30,6 +30,8 @@ namespace AlarmCenter.Services.ALTEREL.Domain
         TradeTypeDTO pasType = new TradeTypeDTO();
         TradeTypeDTO selfType = new TradeTypeDTO();
         TradeTypeDTO cmtType = new TradeTypeDTO();
+        // Guards the totals and the three trade types, which a response replaces as a whole.
+        readonly object sync = new object();
 
         public DataEngine()
         {
@@ -41,7 +43,8 @@ namespace AlarmCenter.Services.ALTEREL.Domain
             {
                 InitListen();
                 InitData();
-            });
+            }).ContinueWith(task => IoC.Get<ILoggingService>().Error(task.Exception),
+                System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
         }
 
         void InitData()
@@ -119,7 +122,7 @@ namespace AlarmCenter.Services.ALTEREL.Domain
             var pushRequest = new PushRequest(listenAddress, listenPort);
             var requestBuffer = pushRequest.ToBytes();
 
-            var tcpClient = new TcpClient();
+            using var tcpClient = new TcpClient();
             tcpClient.Connect(new IPEndPoint(IPAddress.Parse(remoteAddress), remotePort));
             var netSrm = tcpClient.GetStream();
             netSrm.ReadTimeout = 10000;
@@ -138,7 +141,7 @@ namespace AlarmCenter.Services.ALTEREL.Domain
         {
             var requestBuffer = request.ToBytes();
 
-            var tcpClient = new TcpClient();
+            using var tcpClient = new TcpClient();
             tcpClient.Connect(new IPEndPoint(IPAddress.Parse(remoteAddress), remotePort));
             var netSrm = tcpClient.GetStream();
             netSrm.ReadTimeout = 10000;
@@ -163,7 +166,7 @@ namespace AlarmCenter.Services.ALTEREL.Domain
             switch ((string)reObject.TYPE)
             {
                 case "10":
-                    lock (totalTrade)
+                    lock (sync)
                     {
                         var result = response.DeserializeObject<DataResult<TradeOfTotalDTO>>();
                         foreach (var item in result.DATAS)
@@ -232,7 +235,7 @@ namespace AlarmCenter.Services.ALTEREL.Domain
                     }
                     break;
                 case "21":
-                    lock (selfType)
+                    lock (sync)
                     {
                         var result = response.DeserializeObject<DataResult<TradeTypeDTO>>();
                         var item = result.DATAS.FirstOrDefault();
@@ -243,7 +246,7 @@ namespace AlarmCenter.Services.ALTEREL.Domain
                     }
                     break;
                 case "22":
-                    lock (pasType)
+                    lock (sync)
                     {
                         var result = response.DeserializeObject<DataResult<TradeTypeDTO>>();
                         var item = result.DATAS.FirstOrDefault();
@@ -254,7 +257,7 @@ namespace AlarmCenter.Services.ALTEREL.Domain
                     }
                     break;
                 case "23":
-                    lock (cmtType)
+                    lock (sync)
                     {
                         var result = response.DeserializeObject<DataResult<TradeTypeDTO>>();
                         var item = result.DATAS.FirstOrDefault();
@@ -281,100 +284,124 @@ namespace AlarmCenter.Services.ALTEREL.Domain
 
         public List<MapModel> MapData()
         {
-            return regStatOfGeography.Select(item => new MapModel()
+            lock (regStatOfGeography)
             {
-                ProvinceName = item.PROVINCE_CN,
-                City = item.CITY_CN,
-                UserNum = item.TOTAL_COUNT
-            })
-            .ToList();
+                return regStatOfGeography.Select(item => new MapModel()
+                {
+                    ProvinceName = item.PROVINCE_CN,
+                    City = item.CITY_CN,
+                    UserNum = item.TOTAL_COUNT
+                })
+                .ToList();
+            }
         }
 
         public Trade TodayTrade()
         {
-            return new Trade()
+            lock (sync)
             {
-                Count = totalTrade.DAY_COUNT,
-                Price = totalTrade.DAY_PRICE,
-                Weight = totalTrade.DAY_WEIGHT
-            };
+                return new Trade()
+                {
+                    Count = totalTrade.DAY_COUNT,
+                    Price = totalTrade.DAY_PRICE,
+                    Weight = totalTrade.DAY_WEIGHT
+                };
+            }
         }
 
         public Trade YearTrade()
         {
-            return new Trade()
+            lock (sync)
             {
-                Count = totalTrade.YEAR_COUNT,
-                Price = totalTrade.YEAR_PRICE,
-                Weight = totalTrade.YEAR_WEIGHT
-            };
+                return new Trade()
+                {
+                    Count = totalTrade.YEAR_COUNT,
+                    Price = totalTrade.YEAR_PRICE,
+                    Weight = totalTrade.YEAR_WEIGHT
+                };
+            }
         }
 
         public Trade TotalTrade()
         {
-            return new Trade()
+            lock (sync)
             {
-                Count = totalTrade.ALL_COUNT,
-                Price = totalTrade.ALL_PRICE,
-                Weight = totalTrade.ALL_WEIGHT
-            };
+                return new Trade()
+                {
+                    Count = totalTrade.ALL_COUNT,
+                    Price = totalTrade.ALL_PRICE,
+                    Weight = totalTrade.ALL_WEIGHT
+                };
+            }
         }
 
         public List<TradingVolume> TradeOfDays()
         {
-            return tradeDays.OrderBy(day => day.REG_DAY)
-                .Select(day => new TradingVolume()
-                {
-                    Date = Convert.ToDateTime(day.REG_DAY),
-                    Value = new Trade()
+            lock (tradeDays)
+            {
+                return tradeDays.OrderBy(day => day.REG_DAY)
+                    .Select(day => new TradingVolume()
                     {
-                        Price = day.TRADE_PRICE,
-                        Weight = day.TRADE_WEIGHT,
-                        Count = day.TRADE_COUNT
-                    }
-                })
-                .ToList();
+                        Date = Convert.ToDateTime(day.REG_DAY),
+                        Value = new Trade()
+                        {
+                            Price = day.TRADE_PRICE,
+                            Weight = day.TRADE_WEIGHT,
+                            Count = day.TRADE_COUNT
+                        }
+                    })
+                    .ToList();
+            }
         }
 
         public List<TradingVolume> TradeOfMonths()
         {
-            return tradeMonths.OrderBy(mon => mon.REG_MONTH)
-                .Select(mon => new TradingVolume()
-                {
-                    Date = Convert.ToDateTime(mon.REG_MONTH),
-                    Value = new Trade()
+            lock (tradeMonths)
+            {
+                return tradeMonths.OrderBy(mon => mon.REG_MONTH)
+                    .Select(mon => new TradingVolume()
                     {
-                        Price = mon.TRADE_PRICE,
-                        Weight = mon.TRADE_WEIGHT,
-                        Count = mon.TRADE_COUNT
-                    }
-                })
-                .ToList();
+                        Date = Convert.ToDateTime(mon.REG_MONTH),
+                        Value = new Trade()
+                        {
+                            Price = mon.TRADE_PRICE,
+                            Weight = mon.TRADE_WEIGHT,
+                            Count = mon.TRADE_COUNT
+                        }
+                    })
+                    .ToList();
+            }
         }
 
         public List<Registration> RegStatistic()
         {
-            return regStatOfDay.OrderBy(day => day.REG_DATE)
-                .Select(day => new Registration()
-                {
-                    Date = Convert.ToDateTime(day.REG_DATE),
-                    RegCount = day.TOTAL_COUNT
-                })
-                .ToList();
+            lock (regStatOfDay)
+            {
+                return regStatOfDay.OrderBy(day => day.REG_DATE)
+                    .Select(day => new Registration()
+                    {
+                        Date = Convert.ToDateTime(day.REG_DATE),
+                        RegCount = day.TOTAL_COUNT
+                    })
+                    .ToList();
+            }
         }
 
         public List<AccountManager> RecommendRank()
         {
             var acts = new List<AccountManager>();
-            for (int i = 1; i <= accountManagers.Count; i++)
+            lock (accountManagers)
             {
-                var item = new AccountManager()
+                for (int i = 1; i <= accountManagers.Count; i++)
                 {
-                    MonthCount = accountManagers[i - 1].MONTH_COUNT,
-                    Index = i,
-                    Name = accountManagers[i - 1].ACCOUNT_MANAGER
-                };
-                acts.Add(item);
+                    var item = new AccountManager()
+                    {
+                        MonthCount = accountManagers[i - 1].MONTH_COUNT,
+                        Index = i,
+                        Name = accountManagers[i - 1].ACCOUNT_MANAGER
+                    };
+                    acts.Add(item);
+                }
             }
 
             return acts;
@@ -384,17 +411,20 @@ namespace AlarmCenter.Services.ALTEREL.Domain
         {
             var dic = new Dictionary<string, string>();
 
-            todayRecommend.ForEach(item =>
+            lock (todayRecommend)
             {
-                if (dic.ContainsKey(item.ACCOUNT_MANAGER))
+                todayRecommend.ForEach(item =>
                 {
-                    dic[item.ACCOUNT_MANAGER] += string.Format(",{0}", item.CUST_NO);
-                }
-                else
-                {
-                    dic[item.ACCOUNT_MANAGER] = item.CUST_NO;
-                }
-            });
+                    if (dic.ContainsKey(item.ACCOUNT_MANAGER))
+                    {
+                        dic[item.ACCOUNT_MANAGER] += string.Format(",{0}", item.CUST_NO);
+                    }
+                    else
+                    {
+                        dic[item.ACCOUNT_MANAGER] = item.CUST_NO;
+                    }
+                });
+            }
 
             var sb = new System.Text.StringBuilder("今日推荐: ");
             if (dic.Count > 0)
